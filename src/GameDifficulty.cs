@@ -1,0 +1,13 @@
+using System;
+
+[Serializable]
+public enum GameDifficulty
+{
+    easy,
+    medium,
+    hard,
+    extreme,
+    insane,
+    madness,
+    impossible,
+}

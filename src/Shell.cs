@@ -1,0 +1,35 @@
+using UnityEngine;
+using System;
+using System.Diagnostics;
+
+[System.Serializable]
+public class Shell : MonoBehaviour{
+	/// <summary>
+	/// Starts a process with no window and all three streams redirected; the caller owns the
+	/// Process and must read its output.
+	/// </summary>
+	public static Process shellp (string filename, string arguments) {
+		var info = new Process();
+		info.StartInfo.Arguments = arguments;
+		info.StartInfo.CreateNoWindow = true;
+		info.StartInfo.UseShellExecute = false;
+		info.StartInfo.RedirectStandardOutput = true;
+		info.StartInfo.RedirectStandardInput = true;
+		info.StartInfo.RedirectStandardError = true;
+		info.StartInfo.FileName = filename;
+		info.Start ();
+		return info;
+	}
+
+	public static string shell (string filename, string arguments) {
+		var info = shellp(filename, arguments);
+		// Reads stdout to the end before waiting, so a full pipe cannot block the child. stderr is
+		// not read, so heavy error output can still stall it.
+		var result = info.StandardOutput.ReadToEnd ();
+		info.WaitForExit ();
+		return result;
+	}
+	
+	public virtual void Main (){
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using System;
+
+[System.Serializable]
+public class SharkExtras : MonoBehaviour{
+	public GameObject shark;
+	public virtual void Main (){
+	}
+}
