@@ -98,7 +98,7 @@ public class GUISettingss : MonoBehaviour {
 		GUI.skin = skinrest;
 			// The button shows only when the published version differs from the local one, and not
 			// in the Mac App Store build.
-			if(	PlayIntroSound.publmayorversion != PlayIntroSound.mayorversion  && !GUIAbout.macappstore){
+			if(	!Equals(PlayIntroSound.publmayorversion, PlayIntroSound.mayorversion)  && !GUIAbout.macappstore){
 				if(GUI.Button (new Rect(maxwidth/2 - 120,maxheight-(60),240,60), "Download New Version")){
 					
 					// Mac
@@ -114,7 +114,7 @@ public class GUISettingss : MonoBehaviour {
 					// Linux
 					if(Application.platform == RuntimePlatform.LinuxPlayer
 					)
-						Boo.Lang.Builtins.shell("xdg-open","http://www.gamevendor.example/RastyPelican/downloads/Linux/RastyPelican.zip");
+						Shell.shell("xdg-open","http://www.gamevendor.example/RastyPelican/downloads/Linux/RastyPelican.zip");
 				}
 			}
 	}

@@ -180,6 +180,15 @@ public class PlayerController : MonoBehaviour
         }
     }
 
+    public virtual void RagdollEnabler()
+    {
+        foreach (Component joint in ragdollJoints)
+        {
+            joint.rigidbody.useGravity = true;
+            joint.rigidbody.isKinematic = false;
+        }
+    }
+
     public virtual void RustyHitRewind()
     {
         iTween.MoveTo(gameObject, ( new Boo.Lang.Hash { { "position", rustyPositions[pos].localPosition }, { "time", 1.5f }, { "islocal", true }, { "easetype", "linear" } }));
@@ -188,7 +197,7 @@ public class PlayerController : MonoBehaviour
     public virtual void AnimSpeedSync()
     {
         AnimationState state;
-        IEnumerator states = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)rustyAnims as AnimationState);
+        IEnumerator states = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(rustyAnimation.animation);
         while (states.MoveNext())
         {
             state = (AnimationState) states.Current;

@@ -221,13 +221,13 @@ public class RustyAnimationFinisher : MonoBehaviour{
 	public virtual void ElectricShock (){
 		isShocked = true;
 		shocks[0].particleEmitter.emit = true;
-		shocks[0].particleEmitter.emit = true;
+		shocks[1].particleEmitter.emit = true;
 	}
 	
 	public virtual void ElectrickShockEnd (){
 		isShocked = false;
 		shocks[0].particleEmitter.emit = false;
-		shocks[0].particleEmitter.emit = false;
+		shocks[1].particleEmitter.emit = false;
 	}
 	
 	public virtual void ElectrickShockEndSound (){

@@ -48,6 +48,12 @@ public class SeaBehaviour : MonoBehaviour{
 		
 		currentEulerAngles = transform.localEulerAngles.x;
 		
+		if (Time.time > distanceTime)
+		{
+			distance += 1;
+			distanceTime = Time.time + distanceRate;
+		}
+		
 		 // This condition is to have control over the corresponding "gems" on the list for the speed rotation.
 		if ( (distance > checkPointsDistances[nextCheckPoint]) )
 		{

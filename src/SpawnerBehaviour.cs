@@ -172,6 +172,18 @@ public class SpawnerBehaviour : MonoBehaviour
         gameObject.transform.GetChild(gameObject.transform.childCount - 1).localEulerAngles = eulerAngles;
     }
 
+    public virtual void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Respawn")
+        {
+            Respawner respawnerInfo = (Respawner) other.GetComponent(typeof(Respawner));
+            if (respawnerInfo != null && respawnerInfo.isCoastSpawner)
+                CoastSpawner();
+            else
+                Spawner();
+        }
+    }
+
     public virtual void SpawnCheckPoint()
     {
         Instantiate(currentPiece, transform.position, transform.rotation);
