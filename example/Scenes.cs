@@ -281,7 +281,7 @@ public static class Scenes
     {
         var rock = Prefab("Rock", "Hazard");
         Box(rock, Vector3.zero, new Vector3(3, 3, 3));
-        Box(Obj("Finish", rock.transform, "Finish", new Vector3(0, 0, -6)), Vector3.zero, new Vector3(3, 3, 1));
+        Box(Obj("Finish", rock.transform, "Finish", new Vector3(0, 0, 6)), Vector3.zero, new Vector3(20, 3, 1));
         Add<PieceInfo>(rock);
         return rock;
     }

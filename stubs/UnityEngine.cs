@@ -777,10 +777,10 @@ namespace UnityEngine
         public static Color color = Color.white;
         public static GUISkin skin { get => current; set => current = value ?? defaultSkin; }
 
-        static bool Draw(string kind, string text, Rect rect)
+        static bool Draw(string kind, string text, Rect rect, bool answers = true)
         {
             drawn.Add(new Control { kind = kind, text = text, rect = rect });
-            if (click == null) return false;
+            if (click == null || !answers) return false;
             Vector3 p = matrix.InversePoint(new Vector3(click.Value.x, click.Value.y, 0));
             if (!rect.Contains(p)) return false;
             click = null;
@@ -788,10 +788,10 @@ namespace UnityEngine
             return true;
         }
 
-        public static void Label(Rect position, string text) { Draw("Label", text, position); }
-        public static void Label(Rect position, string text, GUIStyle style) { Draw("Label", text, position); }
-        public static void Label(Rect position, Texture image) { Draw("Label", image?.name, position); }
-        public static void Box(Rect position, Texture image) { Draw("Box", image?.name, position); }
+        public static void Label(Rect position, string text) { Draw("Label", text, position, false); }
+        public static void Label(Rect position, string text, GUIStyle style) { Draw("Label", text, position, false); }
+        public static void Label(Rect position, Texture image) { Draw("Label", image?.name, position, false); }
+        public static void Box(Rect position, Texture image) { Draw("Box", image?.name, position, false); }
         public static bool Button(Rect position, string text) => Draw("Button", text, position);
         public static bool Toggle(Rect position, bool value, string text) => Draw("Toggle", (value ? "[x] " : "[ ] ") + text, position) ? !value : value;
 
