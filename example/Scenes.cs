@@ -91,9 +91,8 @@ public static class Scenes
         Clips(model, ("PELICANO Gliding", 2, new[] { "StarFlapping", "EndFlapping" }), ("PELICANO Swimming", 2, new string[0]),
             ("PELICANO Electric Shock", 2, new[] { "ElectricShock", "ElectrickShockEnd", "ElectrickShockEndSound" }),
             ("PELICANO Bombed", 2, new[] { "BurnEnd" }), ("PELICANO Hit", 1, new[] { "Invencibility", "OnAnimationFinish" }),
-            ("PELICANO Shark Attack", 2, new[] { "Dead", "Resume", "StartWave" }),
-            ("PELICANO Eated by Shark (gore)", 2, new string[0]), ("PELICANO Octopus Escape Bottom", 2, new string[0]),
-            ("PELICANO Shark Attack Reinicio (light)", 2, new string[0]));
+            ("PELICANO Shark Attack", 2, new[] { "Dead" }), ("PELICANO Eated by Shark (gore)", 2, new string[0]),
+            ("PELICANO Octopus Escape Bottom", 2, new[] { "StartWave" }), ("PELICANO Shark Attack Reinicio (light)", 2, new[] { "Resume" }));
         var finisher = Add<RustyAnimationFinisher>(model);
         finisher.hittedColor = new Color(1, 0.4f, 0.4f);
         finisher.flappingAudio = Sound(Obj("Flapping", rusty.transform), 1);

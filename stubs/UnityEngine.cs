@@ -300,7 +300,7 @@ namespace UnityEngine
     public class AnimationState
     {
         internal AnimationClip clip;
-        internal bool playing;
+        public bool enabled;
         public string name;
         public float speed = 1;
         public float time;
@@ -320,7 +320,7 @@ namespace UnityEngine
         }
 
         public AnimationState this[string name] => states.FirstOrDefault(s => s.name == name);
-        public bool isPlaying => states.Any(s => s.playing);
+        public bool isPlaying => states.Any(s => s.enabled);
         public IEnumerator GetEnumerator() => states.ToList().GetEnumerator();
 
         public bool Play() => clip != null && Play(clip.name);
@@ -330,14 +330,14 @@ namespace UnityEngine
             AnimationState state = this[animation];
             if (state == null) return false;
             foreach (var s in states)
-                if (s != state && s.playing) { s.playing = false; s.time = 0; }
-            state.playing = true;
+                if (s != state && s.enabled) { s.enabled = false; s.time = 0; }
+            state.enabled = true;
             return true;
         }
 
         public void CrossFade(string animation) { Play(animation); }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void Stop() { foreach (var s in states) { s.playing = false; s.time = 0; } }
+        public void Stop() { foreach (var s in states) { s.enabled = false; s.time = 0; } }
         public void Rewind() { foreach (var s in states) s.time = 0; }
 
         // Moves the playing clips on and sends the events that playback passes.
@@ -345,14 +345,14 @@ namespace UnityEngine
         {
             foreach (var s in states.ToArray())
             {
-                if (!s.playing) continue;
+                if (!s.enabled) continue;
                 float from = s.time;
                 s.time += dt * s.speed;
                 bool done = s.time >= s.length;
                 foreach (var e in s.clip.events.ToArray())
-                    if (s.playing && e.time >= from && (e.time < s.time || done && e.time <= s.length))
+                    if (s.enabled && e.time >= from && (e.time < s.time || done && e.time <= s.length))
                         gameObject.SendMessage(e.functionName, null);
-                if (done && s.playing) { s.playing = false; s.time = 0; }
+                if (done && s.enabled) { s.enabled = false; s.time = 0; }
             }
         }
     }
@@ -743,7 +743,7 @@ namespace UnityEngine
                     foreach (var e in list) copy.Add(CopyValue(e, map));
                     return copy;
                 case AnimationState s:
-                    return new AnimationState { clip = s.clip, name = s.name, speed = s.speed, time = s.time, playing = s.playing };
+                    return new AnimationState { clip = s.clip, name = s.name, speed = s.speed, time = s.time, enabled = s.enabled };
                 default: return v;
             }
         }
