@@ -2,6 +2,7 @@
 // they read, as Unity would load it from a scene file. Art is blank: plain materials, textures and clips
 // with lengths and the events the scripts answer. The example and the tests both build scenes here.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -35,6 +36,8 @@ public static class Scenes
                 return true;
             case "Game":
                 BuildGame();
+                prefabs.ForEach(p => Engine.Prefab(p));
+                prefabs.Clear();
                 return true;
             default:
                 return false;
@@ -363,7 +366,15 @@ public static class Scenes
         return go;
     }
 
-    static GameObject Prefab(string name, string tag = null) => Engine.Prefab(Obj(name, null, tag));
+    static readonly List<GameObject> prefabs = new List<GameObject>();
+
+    // a prefab's root: taken out of the scene with its children once the level is built
+    static GameObject Prefab(string name, string tag = null)
+    {
+        var prefab = Obj(name, null, tag);
+        prefabs.Add(prefab);
+        return prefab;
+    }
 
     // a path of children, made as needed, as the scripts find them by name
     static GameObject Part(Transform from, string path)
