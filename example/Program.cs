@@ -16,18 +16,19 @@ public static class Program
             PlayerPrefs.SetString(pair[0], pair[1]);
 
         bool running = true, pressed = false;
+        float nextState = 0;
         Application.sceneBuilder = name =>
         {
             Console.WriteLine($"[{Time.time,6:F2}] level {name}");
             bool built = Scenes.Build(name);
             if (!built) Console.WriteLine("         no scene for it here: the run ends");
             running = built && name != "About";
+            nextState = Time.time + 0.5f;
         };
         Application.loadedLevelName = level;
         Application.sceneBuilder(level);
 
         string screen = null;
-        float nextState = 0;
         while (running && Time.time < GameSeconds)
         {
             if (Instructions.showInst && !pressed && Time.time > 1)
@@ -42,9 +43,11 @@ public static class Program
             {
                 nextState = Time.time + 2;
                 var day = Engine.Objects.Select(o => o.GetComponent<DayCycle>()).FirstOrDefault(d => d != null);
-                int pieces = new[] { "Mar", "AnimalsCOG" }.Sum(n => Engine.Objects.First(o => o.name == n).transform.childCount);
+                int pieces = new[] { "Mar", "AnimalsCOG" }.SelectMany(n => Engine.Objects.First(o => o.name == n).transform.Cast<Transform>())
+                    .Count(t => t.GetComponent<PieceInfo>() != null || t.GetComponent<LonelyParent>() != null || t.tag == "Fish_1");
                 Console.WriteLine($"[{Time.time,6:F2}] distance {SeaBehaviour.distance}, checkpoint {SeaBehaviour.nextCheckPoint}, difficulty {GameInfo.difficulty}, " +
-                    $"{day?.dayTimeHour}, lives {PlayerController.rustyLives}, pieces on the sea {pieces}, unlocked {GUIAbout.unlocked}");
+                    $"{day?.dayTimeHour}, lives {PlayerController.rustyLives}, pieces on the sea {pieces}, " +
+                    $"uneaten fish {PiecesDestroyer.uneatenFishes}, unlocked {GUIAbout.unlocked}");
             }
         }
         Console.WriteLine($"[{Time.time,6:F2}] the run ends in level {Application.loadedLevelName}");

@@ -268,7 +268,7 @@ namespace UnityEngine
                 // A ray that starts inside a box does not hit it, as in Unity.
                 if (miss || near <= 0 || near > best) continue;
                 best = near;
-                hitInfo = new RaycastHit { transform = c.transform, collider = c, distance = near, point = ray.origin + ray.direction * near };
+                hitInfo = new RaycastHit { transform = c.transform, collider = c };
             }
             return hitInfo.collider != null;
         }

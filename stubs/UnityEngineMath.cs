@@ -106,8 +106,6 @@ namespace UnityEngine
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4 { t = pos, r = q, s = s };
 
-        public Vector3 MultiplyPoint(Vector3 p) => t + r * Vector3.Scale(s, p);
-
         // stand-in: for the host (maps a screen point back into the GUI's own coordinates)
         internal Vector3 InversePoint(Vector3 p)
         {
@@ -138,8 +136,6 @@ namespace UnityEngine
     public struct Bounds
     {
         public Vector3 min, max;
-        public Vector3 center => (min + max) / 2;
-        public Vector3 size => max - min;
         public bool Intersects(Bounds o) =>
             min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
 
@@ -168,8 +164,6 @@ namespace UnityEngine
     {
         public Transform transform;
         public Collider collider;
-        public Vector3 point;
-        public float distance;
     }
 
     public static class Mathf
