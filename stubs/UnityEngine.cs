@@ -467,7 +467,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform = OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : RuntimePlatform.LinuxPlayer;
         public static string dataPath => AppContext.BaseDirectory + "Data";
         public static string loadedLevelName = "";
         public static readonly List<string> openedURLs = new List<string>(); // stand-in: for the host
