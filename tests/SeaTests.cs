@@ -130,11 +130,11 @@ public class SeaTests : GameTest
     }
 
     [Fact]
-    public void CopyOfAPieceDropsItselfFromItsNextPieces()
+    public void CopyOfAFishSchoolDropsItselfFromItsNextPieces()
     {
         Load("Game");
         Run(0.1f);
-        var copy = Copy(Piece("Shark"), Vector3.zero);
+        var copy = Copy(Piece("Fish School"), new Vector3(0, -200, 0));
         Assert.DoesNotContain(copy, copy.GetComponent<PieceInfo>().testList.Cast<GameObject>());
         Assert.Equal(6, copy.GetComponent<PieceInfo>().testList.length);
     }
