@@ -256,9 +256,7 @@ namespace UnityEngine
                 bool miss = false;
                 for (int i = 0; i < 3 && !miss; i++)
                 {
-                    float o = i == 0 ? ray.origin.x : i == 1 ? ray.origin.y : ray.origin.z;
-                    float d = i == 0 ? ray.direction.x : i == 1 ? ray.direction.y : ray.direction.z;
-                    float lo = i == 0 ? b.min.x : i == 1 ? b.min.y : b.min.z, hi = i == 0 ? b.max.x : i == 1 ? b.max.y : b.max.z;
+                    float o = Axis(ray.origin, i), d = Axis(ray.direction, i), lo = Axis(b.min, i), hi = Axis(b.max, i);
                     if (Math.Abs(d) < 1e-9f) { miss = o < lo || o > hi; continue; }
                     float t1 = (lo - o) / d, t2 = (hi - o) / d;
                     near = Math.Max(near, Math.Min(t1, t2));
@@ -272,6 +270,8 @@ namespace UnityEngine
             }
             return hitInfo.collider != null;
         }
+
+        static float Axis(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) =>
             Raycast(new Ray(origin, direction), out hitInfo, float.MaxValue);

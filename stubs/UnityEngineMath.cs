@@ -106,7 +106,7 @@ namespace UnityEngine
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4 { t = pos, r = q, s = s };
 
-        // stand-in: for the host (maps a screen point back into the GUI's own coordinates)
+        // Maps a screen point back into the GUI's own coordinates, for clicks.
         internal Vector3 InversePoint(Vector3 p)
         {
             Vector3 q = Quaternion.Inverse(r) * (p - t);

@@ -44,8 +44,7 @@ public class iTween : MonoBehaviour
 
     public static int Count(GameObject target) => Tweens(target).Count();
 
-    static IEnumerable<iTween> Tweens(GameObject target) =>
-        target.GetComponentsInChildren(typeof(iTween)).Cast<iTween>().Where(t => t.gameObject == target && !t.stopped);
+    static IEnumerable<iTween> Tweens(GameObject target) => target.components.OfType<iTween>().Where(t => !t.stopped).ToList();
 
     static void Launch(GameObject target, string method, Hashtable args)
     {
