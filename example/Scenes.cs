@@ -153,6 +153,7 @@ public static class Scenes
         var algae = Prefab("Algae");
         Clips(Obj("Algas", algae.transform, null, new Vector3(0, r, 0)), ("Sway 1", 3, new string[0]), ("Sway 2", 4, new string[0]));
         Add<Rand>(algae.transform.GetChild(0).gameObject);
+        Box(algae.transform.GetChild(0).gameObject, Vector3.zero, Vector3.one);
         spawner.algae = algae;
         var starfishes = Prefab("Starfishes");
         Add<Rand>(Obj("Starfish", starfishes.transform, "Starfish", new Vector3(0, r, 1)));

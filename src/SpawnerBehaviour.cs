@@ -72,6 +72,7 @@ public class SpawnerBehaviour : MonoBehaviour
         GameObject gameObject3 = (GameObject) Instantiate(starfishes, transform.position, transform.rotation);
         GameObject gameObject4 = (GameObject) Instantiate(crab, transform.position, transform.rotation);
         gameObject1.transform.parent = sea.transform;
+        gameObject2.transform.parent = sea.transform;
         gameObject4.transform.parent = gameObject3.transform.parent = gameObject2.transform;
         PieceInfo component = (PieceInfo) gameObject1.GetComponent(typeof(PieceInfo));
         if (gameObject1.tag == "Island" || gameObject1.tag == "Boat" || gameObject1.tag == "Veleros")

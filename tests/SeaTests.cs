@@ -140,15 +140,17 @@ public class SeaTests : GameTest
     }
 
     [Fact]
-    public void PassedPiecesGoAndRespawnersStay()
+    public void PassedPiecesAndTheirPropsGoAndRespawnersStay()
     {
         Load("Game");
         Run(0.1f);
         var rock = SpawnNext(Piece("Rock")).Single();
+        var props = Engine.Objects.Last(o => o.name == "Algae");
+        Assert.Equal("Mar", props.transform.parent.name);
         Run(4);
-        Assert.True(rock != null);
+        Assert.True(rock != null && props != null);
         Run(1);
-        Assert.True(rock == null);
+        Assert.True(rock == null && props == null);
         Assert.Equal(60, Find("Respawners").transform.childCount);
     }
 
