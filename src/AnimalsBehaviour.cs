@@ -33,18 +33,18 @@ public class AnimalsBehaviour : MonoBehaviour
                 // Latches so one hazard starts only one evade. Nothing in this class resets it.
                 stopRaycast = true;
 
-                // Both branches can run on the same hit if the parent is at x 0 and the hazard is
-                // at x 0 or more.
-                if (transform.parent.position.x > 0 || hit.transform.position.x >= 0)
+                // A parent at x 0 takes only the second branch. Both keep the local x that
+                // Finish moves back to.
+                if ((transform.parent.position.x > 0 || hit.transform.position.x >= 0) && transform.parent.position.x != 0)
                 {                    
-                    originalPosition = transform.parent.position.x;                    
+                    originalPosition = transform.parent.localPosition.x;                    
 
                     // This move is in world space, while the other two moves use islocal.
                     iTween.MoveTo(transform.parent.gameObject, new Hash { { "x", 0 }, { "time", evadeTime } });
                 }
                 if (transform.parent.position.x == 0)
                 {
-                    originalPosition = transform.parent.position.x;
+                    originalPosition = transform.parent.localPosition.x;
 
                     iTween.MoveTo(transform.parent.gameObject, new Hash { { "x", 6 }, { "time", evadeTime }, { "islocal", true } });
                 }

@@ -343,7 +343,7 @@ public class DayCycle : MonoBehaviour {
 				mainLight.transform.localEulerAngles=new Vector3(Mathf.SmoothStep(afternoonLightAngle.x,nightLightAngle.x,_time), Mathf.SmoothStep(afternoonLightAngle.y,nightLightAngle.y,_time), Mathf.SmoothStep(afternoonLightAngle.z,nightLightAngle.z,_time));
 			
 				//Day SecondLight
-				secondaryLight.intensity=Mathf.SmoothStep(0.4f,0.0f,_time);
+				secondaryLight.intensity=Mathf.SmoothStep(0.3f,0.0f,_time);
 				
 				//Ambiet Light
 				RenderSettings.ambientLight=new Color(Mathf.SmoothStep(mourningAmbientColor.r,nightAmbientColor.r,_time), Mathf.SmoothStep(mourningAmbientColor.g,nightAmbientColor.g,_time), Mathf.SmoothStep(mourningAmbientColor.b,nightAmbientColor.b,_time), Mathf.SmoothStep(mourningAmbientColor.a,nightAmbientColor.a,_time));
@@ -414,6 +414,7 @@ public class DayCycle : MonoBehaviour {
 				clouds.CloudColor=new Color(Mathf.SmoothStep(nightCloudColor.r,mourningCloudColor.r,_time), Mathf.SmoothStep(nightCloudColor.g,mourningCloudColor.g,_time), Mathf.SmoothStep(nightCloudColor.b,mourningCloudColor.b,_time), Mathf.SmoothStep(nightCloudColor.a,mourningCloudColor.a,_time));
 				clouds.MainColor=new Color(Mathf.SmoothStep(nightMainCloudColor.r,mourningMainCloudColor.r,_time), Mathf.SmoothStep(nightMainCloudColor.g,mourningMainCloudColor.g,_time), Mathf.SmoothStep(nightMainCloudColor.b,mourningMainCloudColor.b,_time), Mathf.SmoothStep(nightMainCloudColor.a,mourningMainCloudColor.a,_time));
 				clouds.SecondColor=new Color(Mathf.SmoothStep(nightSecondaryCloudColor.r,mourningSecondaryCloudColor.r,_time), Mathf.SmoothStep(nightSecondaryCloudColor.g,mourningSecondaryCloudColor.g,_time), Mathf.SmoothStep(nightSecondaryCloudColor.b,mourningSecondaryCloudColor.b,_time), Mathf.SmoothStep(nightSecondaryCloudColor.a,mourningSecondaryCloudColor.a,_time));
+				clouds.offset=Mathf.SmoothStep(0.6f,0.8f,_time);
 				
 				//Cloud mainLight
 				mainLight.color=new Color(Mathf.SmoothStep(nightMainLightColor.r,mourningMainLightColor.r,_time), Mathf.SmoothStep(nightMainLightColor.g,mourningMainLightColor.g,_time), Mathf.SmoothStep(nightMainLightColor.b,mourningMainLightColor.b,_time), Mathf.SmoothStep(nightMainLightColor.a,mourningMainLightColor.a,_time));

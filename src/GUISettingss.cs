@@ -104,17 +104,17 @@ public class GUISettingss : MonoBehaviour {
 					// Mac
 					if(Application.platform == RuntimePlatform.OSXPlayer
 					)
-						Application.OpenURL("http://www.gamevendor.example/RastyPelican/downloads/MacOSX/RastyPelican.zip");
+						Application.OpenURL("https://www.gamevendor.example/RastyPelican/downloads/MacOSX/RastyPelican.zip");
 					
 					// Windows
 					if(Application.platform == RuntimePlatform.WindowsPlayer
 					)
-						Application.OpenURL("http://www.gamevendor.example/RastyPelican/downloads/Windows/RastyPelican.zip");
+						Application.OpenURL("https://www.gamevendor.example/RastyPelican/downloads/Windows/RastyPelican.zip");
 					
 					// Linux
 					if(Application.platform == RuntimePlatform.LinuxPlayer
 					)
-						Shell.shell("xdg-open","http://www.gamevendor.example/RastyPelican/downloads/Linux/RastyPelican.zip");
+						Shell.shell("xdg-open","https://www.gamevendor.example/RastyPelican/downloads/Linux/RastyPelican.zip");
 				}
 			}
 	}

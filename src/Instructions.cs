@@ -46,8 +46,8 @@ public class Instructions : MonoBehaviour
 
     public virtual void Update()
     {
-        // && binds tighter, so this runs on any key while shown, or every frame when instructions
-        // are off in settings.
+        // && binds tighter, so this runs on any key while shown, or on the first frame when
+        // instructions are off in settings; either way it then turns this script off.
         if (Instructions.showInst && Input.anyKeyDown || !GUISettingss.showInstructions)
         {
             HUDBehaviour tempHUD;
@@ -55,7 +55,7 @@ public class Instructions : MonoBehaviour
             GameObject stuffMusic;
             stuffMusic = UnityEngine.Camera.main.transform.Find("SongVoice").gameObject;
             tempHUD.EnableHUD();
-            // The song restarts only when stopped, so repeated runs don't cut it off.
+            // The song restarts only when stopped, so one already playing is not cut off.
             if (!stuffMusic.animation.isPlaying)
             {
                 stuffMusic.animation.Rewind();
@@ -63,6 +63,7 @@ public class Instructions : MonoBehaviour
             }
 
             Instructions.showInst = false;
+            enabled = false;
         }
     }
 }

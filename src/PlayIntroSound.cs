@@ -215,19 +215,21 @@ public class PlayIntroSound : MonoBehaviour {
 		if(!Equals(publishedversion, gameversion) && Equals(publmayorversion, mayorversion) && Application.platform == RuntimePlatform.OSXPlayer){
 			updating = true;
 			upgprogress = 0f;
-			WWW upgdata = new WWW("http://www.gamestudio.example/RastyPelican/downloads/Data.zip");
+			WWW upgdata = new WWW("https://www.gamestudio.example/RastyPelican/downloads/Data.zip");
 			while (!upgdata.isDone) {
 				upgprogress = upgdata.progress;
 				yield return new WaitForSeconds(0.1f);
 			}
-			if (string.IsNullOrEmpty(upgdata.error)) System.IO.File.WriteAllBytes("Rasty Pelican.app/Contents/Data.zip", upgdata.bytes); else print("Error");
-			messageString = "Update Installed. Changes will not take \nplace until you next run the Game.";
+			if (string.IsNullOrEmpty(upgdata.error)) {
+				System.IO.File.WriteAllBytes("Rasty Pelican.app/Contents/Data.zip", upgdata.bytes);
+				messageString = "Update Installed. Changes will not take \nplace until you next run the Game.";
+			} else print("Error");
 			updating = false;
 			yield return new WaitForSeconds(2);
 		} else if (!Equals(publishedversion, gameversion) && Equals(publmayorversion, mayorversion) && Application.platform == RuntimePlatform.WindowsPlayer){
 			updating = true;
 			upgprogress = 0f;
-			WWW upgdata = new WWW("http://www.gamestudio.example/RastyPelican/downloads/WData.zip");
+			WWW upgdata = new WWW("https://www.gamestudio.example/RastyPelican/downloads/WData.zip");
 			while (!upgdata.isDone) {
 				upgprogress = upgdata.progress;
 				yield return new WaitForSeconds(0.1f);
@@ -237,8 +239,8 @@ public class PlayIntroSound : MonoBehaviour {
 				validdirectory = validdirectory.Replace("/", "\\");
 				string validpath = validdirectory + "\\Data\\Data.zip";
 				System.IO.File.WriteAllBytes(validpath, upgdata.bytes);
+				messageString = "Update Installed. Changes will not take \nplace until you next run the Game.";
 			} else print("Error");
-			messageString = "Update Installed. Changes will not take \nplace until you next run the Game.";
 			updating = false;
 			yield return new WaitForSeconds(2);
 		}
@@ -276,13 +278,13 @@ public class PlayIntroSound : MonoBehaviour {
 		
 		if (!Equals(publmayorversion, mayorversion) && GUI.Button(new Rect(thewidth / 2 - 120, theheight - 80, 240, 60), "Download New Version")) {
 			if(Application.platform == RuntimePlatform.OSXPlayer){
-				Application.OpenURL("http://www.gamestudio.example/RastyPelican/downloads/MacOSX/RastyPelican.zip");
+				Application.OpenURL("https://www.gamestudio.example/RastyPelican/downloads/MacOSX/RastyPelican.zip");
 			}
 			if(Application.platform == RuntimePlatform.WindowsPlayer){
-				Application.OpenURL("http://www.gamestudio.example/RastyPelican/downloads/Windows/RastyPelican.zip");
+				Application.OpenURL("https://www.gamestudio.example/RastyPelican/downloads/Windows/RastyPelican.zip");
 			}
 			if(Application.platform == RuntimePlatform.LinuxPlayer){
-				Shell.shell("xdg-open", "http://www.gamestudio.example/RastyPelican/downloads/Linux/RastyPelican.zip");
+				Shell.shell("xdg-open", "https://www.gamestudio.example/RastyPelican/downloads/Linux/RastyPelican.zip");
 			}
 		}
 		

@@ -92,9 +92,8 @@ public class RustyAnimationFinisher : MonoBehaviour{
 				transform.renderer.materials[1].color = color4;
 			}
 
-			// The tint fade back to white only starts while the body colour exactly equals
-			// hittedColor.
-			if (transform.renderer.material.color == (hittedColor))
+			// The tint fades from hittedColor back to white while the body is not yet white.
+			if (transform.renderer.material.color != Color.white)
 			{
 				var r = Mathf.SmoothStep(hittedColor.r, 1, burnt);
 				var color5 = transform.renderer.materials[0].color;

@@ -22,9 +22,11 @@ public class Shell : MonoBehaviour{
 	}
 
 	public static string shell (string filename, string arguments) {
-		var info = shellp(filename, arguments);
-		// Reads stdout to the end before waiting, so a full pipe cannot block the child. stderr is
-		// not read, so heavy error output can still stall it.
+		using var info = shellp(filename, arguments);
+		// Closes stdin, drains stderr in the background and reads stdout to the end before
+		// waiting, so neither a full pipe nor a wait for input can block the child.
+		info.StandardInput.Close ();
+		info.BeginErrorReadLine ();
 		var result = info.StandardOutput.ReadToEnd ();
 		info.WaitForExit ();
 		return result;

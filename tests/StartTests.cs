@@ -124,12 +124,16 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void WithInstructionsOffTheHudShowsAtOnce()
+    public void WithInstructionsOffTheHudShowsAtOnceAndTheSongPlaysOnce()
     {
         Load("Game");
         Run(0.1f);
         Assert.DoesNotContain("instructions", Shown);
         Assert.All(Find("HUD").transform.Cast<Transform>(), c => Assert.True(c.gameObject.activeInHierarchy));
+        var song = Find("SongVoice").animation;
+        song["Song"].time = 59.99f;
+        Run(0.1f);
+        Assert.False(song.isPlaying);
     }
 
     [Fact]

@@ -78,22 +78,27 @@ public class WorldTests : GameTest
         Assert.True(RenderSettings.ambientLight == day.mourningAmbientColorFastRender);
     }
 
-    [Fact]
-    public void FishEvadeAHazardAheadAndComeBackAtFinish()
+    // A school at x 0 swerves to local x 6; one further right (here under a shifted holder) to x 0.
+    [Theory]
+    [InlineData(0)]
+    [InlineData(3)]
+    public void FishEvadeAHazardAheadAndComeBackAtFinish(float x)
     {
         Load("Game");
         Run(0.1f);
-        var row = Far + new Vector3(0, Scenes.SeaRadius, 0);
-        var fish = Copy(Get<SpawnerBehaviour>().fishes[0], row);
+        var row = Far + new Vector3(x, Scenes.SeaRadius, 0);
+        var holder = new GameObject("Holder").transform;
+        holder.position = new Vector3(x, 0, 0);
+        var fish = Copy(Get<SpawnerBehaviour>().fishes[0], row, holder);
         Copy(Piece("Rock"), row + new Vector3(0, 0, 4));
         var swim = fish.GetComponentsInChildren(typeof(AnimalsBehaviour)).Cast<AnimalsBehaviour>().Single();
         float widest = 0;
-        for (int i = 0; i < 30; i++, Engine.Step(1 / 60f)) widest = System.Math.Max(widest, fish.transform.position.x);
+        for (int i = 0; i < 30; i++, Engine.Step(1 / 60f)) widest = System.Math.Max(widest, System.Math.Abs(fish.transform.position.x - x));
         Assert.True(swim.stopRaycast);
         Assert.True(widest > 1);
         float yaw = swim.transform.eulerAngles.y;
         Run(2);
-        Assert.Equal(0, fish.transform.position.x, 2);
+        Assert.Equal(x, fish.transform.position.x, 2);
         Assert.Equal(100, (yaw - swim.transform.eulerAngles.y + 360) % 360, 1);
     }
 
