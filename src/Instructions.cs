@@ -13,10 +13,6 @@ public class Instructions : MonoBehaviour
 
     private int maxheight;
 
-    public Instructions()
-    {
-    }
-
     public virtual void Start()
     {
         Instructions.showInst = GUISettingss.showInstructions;

@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class LonelyParent : MonoBehaviour
 {
-    public LonelyParent()
-    {
-    }
-
     public virtual void LateUpdate()
     {
         // Removes an emptied container once its last child is destroyed.

@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class OthersTrigger : MonoBehaviour
 {
-    public OthersTrigger()
-    {
-    }
-
     public virtual void Update()
     {
         // Either vertical direction moves it forward at one unit per second.

@@ -14,10 +14,6 @@ public class PieceInfo : MonoBehaviour
 
     public UnityScript.Lang.Array testList;
 
-    public PieceInfo()
-    {
-    }
-
     /// <summary>
     /// Copies the allowed next pieces and removes entries equal to this piece's own object.
     /// </summary>

@@ -7,10 +7,6 @@ public class PiecesDestroyer : MonoBehaviour
     [NonSerialized]
     public static int uneatenFishes;
 
-    public PiecesDestroyer()
-    {
-    }
-
     public virtual void Start()
     {
         // The counter is static and survives scene loads, so each scene starts it at zero.

@@ -52,6 +52,4 @@ public class Rand : MonoBehaviour{
 		// Removes only this component once the randomisation is done; the GameObject stays.
 		Destroy (this);
 	}
-	public virtual void Main (){
-	}
 }

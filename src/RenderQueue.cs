@@ -7,6 +7,4 @@ public class RenderQueue : MonoBehaviour{
 	/// Defaults to 2000, the Unity queue value for opaque geometry.
 	/// </summary>
 	public int renderQueue = 2000;
-	public virtual void Main (){
-	}
 }

@@ -7,6 +7,4 @@ public class Respawner : MonoBehaviour{
 	/// Defaults to false unless it is set in the inspector.
 	/// </summary>
 	public bool isCoastSpawner = false;
-	public virtual void Main (){
-	}
 }

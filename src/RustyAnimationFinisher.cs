@@ -272,6 +272,4 @@ public class RustyAnimationFinisher : MonoBehaviour{
 		temp.isShark = false;
 		temp.isOcto = false;
 	}
-	public virtual void Main (){
-	}
 }

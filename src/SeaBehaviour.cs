@@ -106,7 +106,4 @@ public class SeaBehaviour : MonoBehaviour{
 	public virtual void ReachSpeed (){
 		reachSpeed = true;
 	}
-	
-	public virtual void Main (){
-	}
 }

@@ -31,7 +31,4 @@ public class Shell : MonoBehaviour{
 		info.WaitForExit ();
 		return result;
 	}
-	
-	public virtual void Main (){
-	}
 }

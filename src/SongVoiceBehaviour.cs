@@ -34,7 +34,4 @@ public class SongVoiceBehaviour : MonoBehaviour{
 	
 	public virtual void RandomVoice (){	
 	}
-	
-	public virtual void Main (){
-	}
 }

@@ -193,8 +193,4 @@ public class SpawnerBehaviour : MonoBehaviour
     public virtual void Update()
     {
     }
-
-    public virtual void Main()
-    {
-    }
 }

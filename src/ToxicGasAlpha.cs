@@ -8,10 +8,6 @@ public class ToxicGasAlpha : MonoBehaviour
     public ParticleAnimator PA;
     public Color[] PC;
 
-    public ToxicGasAlpha()
-    {
-    }
-
     public virtual void Start()
     {
         PA = (ParticleAnimator)GetComponent(typeof(ParticleAnimator));
@@ -44,9 +40,5 @@ public class ToxicGasAlpha : MonoBehaviour
     public virtual void DestroyThis()
     {
         Destroy(this);
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -27,8 +27,4 @@ public class ToxicOffset : MonoBehaviour
 
         offset += offsetIncrements;
     }
-
-    public virtual void Main()
-    {
-    }
 }

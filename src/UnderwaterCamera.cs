@@ -31,8 +31,4 @@ public class UnderwaterCamera : MonoBehaviour
                 audioSourceArray[index].audio.volume = GUISettingss.volumeFX;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

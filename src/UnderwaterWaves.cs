@@ -14,8 +14,4 @@ public class UnderwaterWaves : MonoBehaviour
         mainTextureOffset.x = num;
         renderer.material.mainTextureOffset = mainTextureOffset;
     }
-
-    public virtual void Main()
-    {
-    }
 }

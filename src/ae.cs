@@ -12,10 +12,6 @@ public class ae : MonoBehaviour
     [NonSerialized]
     public static bool allchecks;
 
-    public ae()
-    {
-    }
-
     public virtual void Start()
     {
         // Static, so it is reset here; Update must not load the game before the settings below are

@@ -4,6 +4,4 @@ using System;
 [System.Serializable]
 public class SharkExtras : MonoBehaviour{
 	public GameObject shark;
-	public virtual void Main (){
-	}
 }
