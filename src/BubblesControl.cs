@@ -11,7 +11,7 @@ public class BubblesControl : MonoBehaviour
         // Particles is a copy, so changes count only once assigned back below.
         Particle[] prts = GetComponent<ParticleEmitter>().particles;
         for (int i = 0; i < prts.Length; i++)
-            if (prts[i].position.y > (float)3)
+            if (prts[i].position.y > 3)
                 prts[i].energy = 0;
         GetComponent<ParticleEmitter>().particles = prts;
     }

@@ -58,7 +58,7 @@ public class GameInfo : MonoBehaviour {
 		// Static, so it has to be reset on every scene load or an old game-over banner would show.
 		canShowGameOver = false;
 		
-			PC = (PlayerController)((GameObject)GameObject.FindGameObjectWithTag("Rusty")).GetComponent(typeof(PlayerController));
+			PC = (PlayerController)GameObject.FindGameObjectWithTag("Rusty").GetComponent(typeof(PlayerController));
 	}
 		
 	void OnGUI () {	

@@ -64,7 +64,7 @@ public class HUDBehaviour : MonoBehaviour {
 	   			}
 		}
 		
-		SB = (SpawnerBehaviour)((GameObject)GameObject.FindGameObjectWithTag("Spawner")).GetComponent(typeof( SpawnerBehaviour ));//get spawner behaviour 
+		SB = (SpawnerBehaviour)GameObject.FindGameObjectWithTag("Spawner").GetComponent(typeof( SpawnerBehaviour ));//get spawner behaviour 
 
 		// Children stay hidden unless instructions are showing; EnableHUD turns them back on.
 		if(!Instructions.showInst)
@@ -110,7 +110,7 @@ public class HUDBehaviour : MonoBehaviour {
 	public void EnergySystem (float percentage){
 		
 		GameObject chosenEnergy = null;
-		var rustyController = (PlayerController)((GameObject)GameObject.FindGameObjectWithTag("Rusty")).GetComponent(typeof(PlayerController));
+		var rustyController = (PlayerController)GameObject.FindGameObjectWithTag("Rusty").GetComponent(typeof(PlayerController));
 		energyFlag = true;
 		
 		if (rustyController.food_hazards){
@@ -266,7 +266,7 @@ public class HUDBehaviour : MonoBehaviour {
 	/// to 0.
 	/// </summary>
 	public void Drowned(){
-		var rustyController = (PlayerController)((GameObject)GameObject.FindGameObjectWithTag("Rusty")).GetComponent(typeof(PlayerController));
+		var rustyController = (PlayerController)GameObject.FindGameObjectWithTag("Rusty").GetComponent(typeof(PlayerController));
 		
 		rustyController.food_hazards = true;
 		

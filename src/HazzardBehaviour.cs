@@ -60,7 +60,7 @@ public class HazzardBehaviour : MonoBehaviour
             }
             // Random.Range with ints excludes the upper bound, so any clip can be picked;
             // animClips must not be empty.
-            this.animation.Play((this.animClips[UnityEngine.Random.Range(0, ((System.Array) (this.animClips)).Length)]).name);
+            this.animation.Play(this.animClips[UnityEngine.Random.Range(0, this.animClips.Length)].name);
         }
         this.PC = (PlayerController) GameObject.FindGameObjectWithTag("Rusty").GetComponent(typeof(PlayerController));
         this.GI = (GameInfo) GameObject.FindGameObjectWithTag("GameInfo").GetComponent(typeof(GameInfo));
@@ -76,11 +76,11 @@ public class HazzardBehaviour : MonoBehaviour
             Collider[] tempHit;
             tempHit = Physics.OverlapSphere(this.transform.position, 5);
             int index = 0;
-            while (index < ((System.Array) (tempHit)).Length)
+            while (index < tempHit.Length)
             {
                 if (tempHit[index].tag == "Hazard")
                 {
-                    GameObject.Destroy((GameObject) this.transform.parent.parent.gameObject);
+                    GameObject.Destroy(this.transform.parent.parent.gameObject);
                     break;
                 }
 
@@ -98,7 +98,7 @@ public class HazzardBehaviour : MonoBehaviour
             {
                 if (_groundHit.transform.tag == "coast")
                 {
-                    GameObject.Destroy((GameObject) this.transform.parent.parent.gameObject);
+                    GameObject.Destroy(this.transform.parent.parent.gameObject);
                 }
             }
         }
@@ -138,20 +138,20 @@ public class HazzardBehaviour : MonoBehaviour
             this.animation.Stop();
             if (GameInfo.isRated_M)
             {
-                this.animation.CrossFade((this.animClips[UnityEngine.Random.Range(0, ((System.Array) (this.animClips)).Length)]).name);
+                this.animation.CrossFade(this.animClips[UnityEngine.Random.Range(0, this.animClips.Length)].name);
             }
             else
             {
-                this.animation.CrossFade((this.animLigthClips[UnityEngine.Random.Range(0, ((System.Array) (this.animLigthClips)).Length)]).name);
+                this.animation.CrossFade(this.animLigthClips[UnityEngine.Random.Range(0, this.animLigthClips.Length)].name);
             }
         }
         else if (GameInfo.isRated_M)
         {
-            this.animation.CrossFade((this.animClips[0]).name);
+            this.animation.CrossFade(this.animClips[0].name);
         }
         else
         {
-            this.animation.CrossFade((this.animLigthClips[0]).name);
+            this.animation.CrossFade(this.animLigthClips[0].name);
         }
     }
 

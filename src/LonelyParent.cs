@@ -9,7 +9,7 @@ public class LonelyParent : MonoBehaviour
         // Removes an emptied container once its last child is destroyed.
         if (this.transform.childCount == 0)
         {
-            GameObject.Destroy((GameObject) this.gameObject);
+            GameObject.Destroy(this.gameObject);
         }
     }
 }

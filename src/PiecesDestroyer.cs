@@ -24,17 +24,17 @@ public class PiecesDestroyer : MonoBehaviour
                 // parent with it.
                 if (other.transform.parent.childCount > 1)
                 {
-                    GameObject.Destroy((GameObject) other.gameObject);
+                    GameObject.Destroy(other.gameObject);
                 }
                 else
                 {
-                    GameObject.Destroy((GameObject) other.transform.parent.gameObject);
+                    GameObject.Destroy(other.transform.parent.gameObject);
                 }
             }
 
             if (other.transform.parent == null)
             {
-                GameObject.Destroy((GameObject) other.gameObject);
+                GameObject.Destroy(other.gameObject);
             }
             else if (other.transform.parent.name != "Mar" && other.transform.parent.name != "AnimalsCOG" && other.tag != "coast")
             {
@@ -45,11 +45,11 @@ public class PiecesDestroyer : MonoBehaviour
                     PiecesDestroyer.uneatenFishes++;
                 }
 
-                GameObject.Destroy((GameObject) other.transform.parent.gameObject);
+                GameObject.Destroy(other.transform.parent.gameObject);
             }
             else
             {
-                GameObject.Destroy((GameObject) other.gameObject);
+                GameObject.Destroy(other.gameObject);
             }
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using UnityEngine;
 
 [Serializable]
@@ -196,11 +195,8 @@ public class PlayerController : MonoBehaviour
 
     public virtual void AnimSpeedSync()
     {
-        AnimationState state;
-        IEnumerator states = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(rustyAnimation.animation);
-        while (states.MoveNext())
+        foreach (AnimationState state in rustyAnimation.animation)
         {
-            state = (AnimationState) states.Current;
             state.speed = 1 + (0.5f - moveTime);
         }
     }

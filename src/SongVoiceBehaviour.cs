@@ -12,23 +12,23 @@ public class SongVoiceBehaviour : MonoBehaviour{
 	public virtual void StartSongs (){
 		if (PlayerController.rustyLives > 0)
 		{
-			(Camera.main.GetComponent(typeof(AudioSource)) as AudioSource).audio.Play();
-			(Camera.main.GetComponent(typeof(AudioSource)) as AudioSource).audio.volume = GUISettingss.volumeBG * 0.5f;
+			Camera.main.audio.Play();
+			Camera.main.audio.volume = GUISettingss.volumeBG * 0.5f;
 			
-			(GetComponent(typeof(AudioSource)) as AudioSource).audio.Play();
-			(GetComponent(typeof(AudioSource)) as AudioSource).audio.volume = GUISettingss.volumeBG * 0.5f;
+			audio.Play();
+			audio.volume = GUISettingss.volumeBG * 0.5f;
 		}
 		if (Instructions.showInst)
 		{
 			animation.Stop();
-			(Camera.main.GetComponent(typeof(AudioSource)) as AudioSource).audio.Stop();
+			Camera.main.audio.Stop();
 			
-			(GetComponent(typeof(AudioSource)) as AudioSource).audio.Stop();
+			audio.Stop();
 		}
 	}
 	
 	public virtual void EndSong (){
-		(Camera.main.GetComponent(typeof(AudioSource)) as AudioSource).audio.Stop();
+		Camera.main.audio.Stop();
 		audio.Stop();
 	}
 	

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class SpawnerBehaviour : MonoBehaviour
@@ -60,7 +59,7 @@ public class SpawnerBehaviour : MonoBehaviour
                 ((Respawner) gameObject.GetComponent(typeof(Respawner))).isCoastSpawner = true;
         }
 
-        currentPiece = component.viableNextPiece[UnityEngine.Random.Range(0, Extensions.get_length(component.viableNextPiece))];
+        currentPiece = component.viableNextPiece[UnityEngine.Random.Range(0, component.viableNextPiece.Length)];
     }
 
     public virtual void Spawner()
@@ -93,7 +92,7 @@ public class SpawnerBehaviour : MonoBehaviour
                     gameObject5.transform.parent = animalCOG.transform;
                 else
                     gameObject5.transform.parent = sea.transform;
-                if ((double) Vector3.Distance(gameObject1.transform.localPosition, gameObject5.transform.localPosition) < 3.0 || gameObject1.transform.localPosition == gameObject5.transform.localPosition)
+                if (Vector3.Distance(gameObject1.transform.localPosition, gameObject5.transform.localPosition) < 3.0 || gameObject1.transform.localPosition == gameObject5.transform.localPosition)
                     Destroy(gameObject5);
             }
 

@@ -33,11 +33,11 @@ public class ae : MonoBehaviour
         GUISettingss.volumeBG = PlayerPrefs.GetFloat("VolumeBG", 0.5f);
         GUISettingss.selectionLevel = PlayerPrefs.GetInt("Level", 0);
         // Flags are stored as ints: only 1 means true, any other value false.
-        GUISettingss.xRated = (PlayerPrefs.GetInt("xRated", 0) == 1 ? 1 : 0) != 0;
-        GUISettingss.relaxMode = (PlayerPrefs.GetInt("relaxMode", 0) == 1 ? 1 : 0) != 0;
-        GUISettingss.fasterRender = (PlayerPrefs.GetInt("fasterRender", 0) == 1 ? 1 : 0) != 0;
+        GUISettingss.xRated = PlayerPrefs.GetInt("xRated", 0) == 1;
+        GUISettingss.relaxMode = PlayerPrefs.GetInt("relaxMode", 0) == 1;
+        GUISettingss.fasterRender = PlayerPrefs.GetInt("fasterRender", 0) == 1;
         // Instructions default to shown when no value is saved.
-        GUISettingss.showInstructions = (PlayerPrefs.GetInt("Instructions", 1) == 1 ? 1 : 0) != 0;
+        GUISettingss.showInstructions = PlayerPrefs.GetInt("Instructions", 1) == 1;
         GUISettingss.lite = this.lite;
         // allchecks turns true at least one second after start, even if the video ends sooner.
         yield return new WaitForSeconds(1);

@@ -1,5 +1,5 @@
 // Stand-in for the UnityScript and Boo runtimes that Unity's script compiler links in: Boo.Lang.Hash,
-// Boo.Lang.Runtime.RuntimeServices, UnityScript.Lang.Array, Extensions, UnityBuiltins and
+// Boo.Lang.Runtime.RuntimeServices, UnityScript.Lang.Array, UnityBuiltins and
 // UnityRuntimeServices. Only the members the game's scripts call; the late-bound helpers really
 // resolve and call the .NET member they name.
 using System;
@@ -63,11 +63,6 @@ namespace UnityScript.Lang
         }
     }
 
-    public static class Extensions
-    {
-        public static int get_length(System.Array a) => a.Length;
-    }
-
     public static class UnityBuiltins
     {
         public static int parseInt(string value) => int.Parse(value.Trim());
@@ -83,7 +78,5 @@ namespace UnityScript.Lang
 
         public static object GetProperty(object target, string name) =>
             target.GetType().InvokeMember(name, BindingFlags.GetProperty | Public, null, target, null);
-
-        public static IEnumerator GetEnumerator(object obj) => ((IEnumerable)obj).GetEnumerator();
     }
 }
