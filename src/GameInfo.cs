@@ -64,13 +64,9 @@ public class GameInfo : MonoBehaviour {
 	void OnGUI () {	
 
 		
-		Color c;
+		Color c = GUI.color;
 		
-		int transparency = 1;
-		
-		c = GUI.color;
-		
-		c.a = transparency;
+		c.a = 1;
 		
 		GUI.color = c;
 		

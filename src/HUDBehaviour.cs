@@ -77,20 +77,18 @@ public class HUDBehaviour : MonoBehaviour {
 	{
 		// Pins HUDTop to the container's right edge every frame after animation, so it follows the
 		// container as it scales.
-		var sizeFix = HUDContainer.renderer.bounds.max.x;
-		var potion = HUDTop.position;
-		potion.x = sizeFix; 
-		HUDTop.position = potion;
+		var topPosition = HUDTop.position;
+		topPosition.x = HUDContainer.renderer.bounds.max.x;
+		HUDTop.position = topPosition;
 
 		//Frontera
 		if( energyBar.localScale.x >= HUDContainer.localScale.x)
 		{
 			// Keeps the energy bar from growing past the container even while a tween is still
 			// overshooting.
-			var fixing = HUDContainer.localScale.x;
-			var potion2 = energyBar.localScale;
-			potion2.x = fixing;
-			energyBar.localScale = potion2;
+			var energyScale = energyBar.localScale;
+			energyScale.x = HUDContainer.localScale.x;
+			energyBar.localScale = energyScale;
 		}
 	}
 	

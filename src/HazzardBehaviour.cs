@@ -111,14 +111,12 @@ public class HazzardBehaviour : MonoBehaviour
         if (this.transform.name == "SHARK" && this.PC.pos >= 6 && Input.GetAxis("Horizontal") != 0)
         {
             iTween.Stop(this.gameObject, "MoveTo");
-            GameObject tempPos;
-            tempPos = this.transform.parent.parent.gameObject;
             Boo.Lang.Hash moveArgs;
             moveArgs = new Boo.Lang.Hash();
             moveArgs.Add("x", this.PC.transform.position.x);
             moveArgs.Add("time", this.sharkMoveDuration);
             moveArgs.Add("easetype", "linear");
-            iTween.MoveTo(tempPos, moveArgs);
+            iTween.MoveTo(this.transform.parent.parent.gameObject, moveArgs);
         }
     }
 
@@ -186,13 +184,11 @@ public class HazzardBehaviour : MonoBehaviour
 
     public virtual void WhaleWaterRunEnd()
     {
-        GameObject tempObj;
-        tempObj = this.waterRunAudio.gameObject;
         Boo.Lang.Hash audioArgs;
         audioArgs = new Boo.Lang.Hash();
         audioArgs.Add("volume", 0);
         audioArgs.Add("time", 0.5f);
-        iTween.AudioTo(tempObj, audioArgs);
+        iTween.AudioTo(this.waterRunAudio.gameObject, audioArgs);
     }
 
     /// <summary>
@@ -252,14 +248,11 @@ public class HazzardBehaviour : MonoBehaviour
         waterSplashObjUp = (GameObject) UnityEngine.Object.Instantiate(this.waterSplashParticleUp, this.transform.parent.parent.position, this.transform.parent.parent.localRotation);
         waterSplashObjUp.transform.parent = this.particleRot;
         waterSplashObjUp.transform.rotation = this.particleRot.rotation;
-        float tempPosX;
         // Shifts the splash along x by the hazard root's local offset, e.g. splash x 2 and root x
         // 3 give 5.
-        tempPosX = waterSplashObjUp.transform.localPosition.x + this.hazardRoot.localPosition.x;
-        Vector3 tempPos;
-        tempPos = waterSplashObjUp.transform.localPosition;
-        tempPos.x = tempPosX;
-        waterSplashObjUp.transform.localPosition = tempPos;
+        Vector3 splashPosition = waterSplashObjUp.transform.localPosition;
+        splashPosition.x += this.hazardRoot.localPosition.x;
+        waterSplashObjUp.transform.localPosition = splashPosition;
     }
 
     public virtual void WaterSplashDown()
@@ -268,12 +261,9 @@ public class HazzardBehaviour : MonoBehaviour
         waterSplashObjDown = (GameObject) UnityEngine.Object.Instantiate(this.waterSplashParticleDown, this.transform.parent.parent.position, this.transform.parent.parent.localRotation);
         waterSplashObjDown.transform.parent = this.particleRot;
         waterSplashObjDown.transform.rotation = this.particleRot.rotation;
-        float tempPosX;
-        tempPosX = waterSplashObjDown.transform.localPosition.x + this.hazardRoot.localPosition.x;
-        Vector3 tempPos;
-        tempPos = waterSplashObjDown.transform.localPosition;
-        tempPos.x = tempPosX;
-        waterSplashObjDown.transform.localPosition = tempPos;
+        Vector3 splashPosition = waterSplashObjDown.transform.localPosition;
+        splashPosition.x += this.hazardRoot.localPosition.x;
+        waterSplashObjDown.transform.localPosition = splashPosition;
     }
 
     public virtual void WaterSplashSound()
@@ -283,8 +273,6 @@ public class HazzardBehaviour : MonoBehaviour
 
     public virtual void BoatStart()
     {
-        GameObject tempPos;
-        tempPos = this.gameObject;
         Boo.Lang.Hash moveArgs;
         moveArgs = new Boo.Lang.Hash();
         // boatPositions needs at least two entries, since BoatEnd toggles the index between 0 and
@@ -294,7 +282,7 @@ public class HazzardBehaviour : MonoBehaviour
         moveArgs.Add("time", 2);
         moveArgs.Add("oncomplete", "BoatEnd");
         moveArgs.Add("easetype", "easeInOutQuart");
-        iTween.MoveTo(tempPos, moveArgs);
+        iTween.MoveTo(this.gameObject, moveArgs);
     }
 
     public virtual void BoatEnd()

@@ -148,12 +148,8 @@ public class PlayerController : MonoBehaviour
         isInvincible = false;
         coins = 0;
         ragdollJoints = GetComponentsInChildren(typeof(CharacterJoint));
-        Component joint;
-        int index = 0;
-        Component[] joints = ragdollJoints;
-        for (int count = joints.Length; index < count; index ++)
+        foreach (Component joint in ragdollJoints)
         {
-            joint = joints[index];
             joint.rigidbody.useGravity = false;
             joint.rigidbody.isKinematic = true;
         }

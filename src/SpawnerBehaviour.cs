@@ -46,13 +46,12 @@ public class SpawnerBehaviour : MonoBehaviour
     public virtual void Start()
     {
         int index = 0;
-        int num = 6;
         GameObject gameObject = null;
         PieceInfo component = (PieceInfo) currentPiece.GetComponent(typeof(PieceInfo));
-        angleRate = (float) num;
+        angleRate = 6;
         for (index = 0; index < 60; ++index)
         {
-            gameObject = (GameObject) Instantiate(respawner, transform.position, Quaternion.Euler((float) (index * num), 0.0f, 0.0f));
+            gameObject = (GameObject) Instantiate(respawner, transform.position, Quaternion.Euler(index * angleRate, 0.0f, 0.0f));
             gameObject.transform.parent = respawnerParent;
             gameObject.isStatic = true;
             if (index % 10 == 0)
@@ -162,13 +161,12 @@ public class SpawnerBehaviour : MonoBehaviour
         {
             int num2 = -index2 * num1;
             Vector3 localEulerAngles = gameObject.transform.GetChild(index2).localEulerAngles;
-            localEulerAngles.x = (float) num2;
+            localEulerAngles.x = num2;
             gameObject.transform.GetChild(index2).localEulerAngles = localEulerAngles;
         }
 
-        int num3 = num1;
         Vector3 eulerAngles = gameObject.transform.GetChild(gameObject.transform.childCount - 1).localEulerAngles;
-        eulerAngles.x = (float) num3;
+        eulerAngles.x = num1;
         gameObject.transform.GetChild(gameObject.transform.childCount - 1).localEulerAngles = eulerAngles;
     }
 

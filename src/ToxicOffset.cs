@@ -12,16 +12,14 @@ public class ToxicOffset : MonoBehaviour
         Vector2 mainTextureOffset;
         if (transform.name == "TOXIC WASTE")
         {
-            float num = offset;
             mainTextureOffset = transform.renderer.material.mainTextureOffset;
-            mainTextureOffset.y = num;
+            mainTextureOffset.y = offset;
             transform.renderer.material.mainTextureOffset = mainTextureOffset;
         }
         else if (transform.name == "Nubes")
         {
-            float num = offset;
             mainTextureOffset = transform.renderer.materials[2].mainTextureOffset;
-            mainTextureOffset.x = num;
+            mainTextureOffset.x = offset;
             transform.renderer.materials[2].mainTextureOffset = mainTextureOffset;
         }
 

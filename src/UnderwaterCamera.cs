@@ -20,15 +20,13 @@ public class UnderwaterCamera : MonoBehaviour
     public virtual void Start()
     {
         isUnderwater = false;
-        int index = 0;
-        AudioSource[] audioSourceArray = audioSourcesControl;
-        for (int length = audioSourceArray.Length; index < length; ++index)
+        for (int index = 0; index < audioSourcesControl.Length; ++index)
         {
-            string name = audioSourceArray[index].name;
-            if (name == "ElectricSound" || name == "WindLoop")
-                audioSourceArray[index].audio.volume = GUISettingss.volumeFX * 0.5f;
+            string sourceName = audioSourcesControl[index].name;
+            if (sourceName == "ElectricSound" || sourceName == "WindLoop")
+                audioSourcesControl[index].audio.volume = GUISettingss.volumeFX * 0.5f;
             else
-                audioSourceArray[index].audio.volume = GUISettingss.volumeFX;
+                audioSourcesControl[index].audio.volume = GUISettingss.volumeFX;
         }
     }
 }

@@ -9,9 +9,8 @@ public class UnderwaterWaves : MonoBehaviour
     public virtual void Update()
     {
         waveX = 0.05f * Mathf.Sin(Time.time * 1f);
-        float num = waveX;
         Vector2 mainTextureOffset = renderer.material.mainTextureOffset;
-        mainTextureOffset.x = num;
+        mainTextureOffset.x = waveX;
         renderer.material.mainTextureOffset = mainTextureOffset;
     }
 }

@@ -60,11 +60,8 @@ public class ae : MonoBehaviour
         // Unlike Instructions, this always scales by width / widthLimit, upward on wide screens
         // too.
         UnityEngine.GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(0f, new Vector3(0f, 1f, 0f)), new Vector3(1f * UnityEngine.Screen.width / GUISettingss.widthLimit, 1f * UnityEngine.Screen.width / GUISettingss.widthLimit, 1f));
-        int localWLimit;
-        localWLimit = GUISettingss.widthLimit;
-        int localHLimit;
-        localHLimit = GUISettingss.widthLimit * UnityEngine.Screen.height / UnityEngine.Screen.width;
+        int localHLimit = GUISettingss.widthLimit * UnityEngine.Screen.height / UnityEngine.Screen.width;
         // Centres a 600x400 box in virtual coordinates; the halving uses integer division.
-        UnityEngine.GUI.Box(new Rect((float) (localWLimit / 2 - 300), (float) (localHLimit / 2 - 200), 600f, 400f), this.MyVideoTexture);
+        UnityEngine.GUI.Box(new Rect(GUISettingss.widthLimit / 2 - 300, localHLimit / 2 - 200, 600f, 400f), this.MyVideoTexture);
     }
 }
