@@ -73,12 +73,11 @@ public class HazzardBehaviour : MonoBehaviour
         // grandparent.
         if (this.transform.name == "CRAB")
         {
-            Collider[] tempHit;
-            tempHit = Physics.OverlapSphere(this.transform.position, 5);
+            Collider[] nearbyColliders = Physics.OverlapSphere(this.transform.position, 5);
             int index = 0;
-            while (index < tempHit.Length)
+            while (index < nearbyColliders.Length)
             {
-                if (tempHit[index].tag == "Hazard")
+                if (nearbyColliders[index].tag == "Hazard")
                 {
                     GameObject.Destroy(this.transform.parent.parent.gameObject);
                     break;

@@ -46,16 +46,14 @@ public class Instructions : MonoBehaviour
         // instructions are off in settings; either way it then turns this script off.
         if (Instructions.showInst && Input.anyKeyDown || !GUISettingss.showInstructions)
         {
-            HUDBehaviour tempHUD;
-            tempHUD = (HUDBehaviour) GameObject.FindGameObjectWithTag("HUD").GetComponent(typeof(HUDBehaviour));
-            GameObject stuffMusic;
-            stuffMusic = UnityEngine.Camera.main.transform.Find("SongVoice").gameObject;
-            tempHUD.EnableHUD();
+            HUDBehaviour hud = (HUDBehaviour) GameObject.FindGameObjectWithTag("HUD").GetComponent(typeof(HUDBehaviour));
+            GameObject songVoice = UnityEngine.Camera.main.transform.Find("SongVoice").gameObject;
+            hud.EnableHUD();
             // The song restarts only when stopped, so one already playing is not cut off.
-            if (!stuffMusic.animation.isPlaying)
+            if (!songVoice.animation.isPlaying)
             {
-                stuffMusic.animation.Rewind();
-                stuffMusic.animation.Play();
+                songVoice.animation.Rewind();
+                songVoice.animation.Play();
             }
 
             Instructions.showInst = false;

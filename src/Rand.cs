@@ -10,21 +10,20 @@ public class Rand : MonoBehaviour{
 	public virtual void Start (){
 		if  (transform.name == "Algas" || transform.tag == "Fish_1" || transform.name == "Velero") 
 		{
-			var Animations = new UnityScript.Lang.Array();
-			var x = 0;
+			var clipNames = new UnityScript.Lang.Array();
 			foreach  (AnimationState state in animation)
 			{
-				Animations.Add(state.name);
+				clipNames.Add(state.name);
 			}
 		
-			// The int overload of Random.Range excludes the upper bound, so x is always a valid
+			// The int overload of Random.Range excludes the upper bound, so pick is always a valid
 			// index when at least one state exists.
-			x = UnityEngine.Random.Range(0, Animations.length);
-			animation.Play(Animations[x] as string);
+			var pick = UnityEngine.Random.Range(0, clipNames.length);
+			animation.Play(clipNames[pick] as string);
 		
 			foreach  (AnimationState state in animation)
 			{
-				if  (state.name == (string)Animations[x])
+				if  (state.name == (string)clipNames[pick])
 				{
 					state.speed = UnityEngine.Random.Range(0.8f, 1.2f);
 					// Starting partway through the clip keeps instances from looping together.
@@ -38,14 +37,12 @@ public class Rand : MonoBehaviour{
 		// differs.
 		if (transform.tag == "MiniAlga" || transform.tag == "Starfish" || transform.name == "Crab Parent")
 		{
-			float x1 = UnityEngine.Random.Range(-3f, 3f);
 			Vector3 angles = transform.parent.localEulerAngles;
-			angles.x = x1;
+			angles.x = UnityEngine.Random.Range(-3f, 3f);
 			transform.parent.localEulerAngles = angles;
 			
-			float x2 = UnityEngine.Random.Range(-18f, 18f);
 			Vector3 position = transform.parent.position;
-			position.x = x2;
+			position.x = UnityEngine.Random.Range(-18f, 18f);
 			transform.parent.position = position;
 		}
 		

@@ -174,28 +174,28 @@ public class RustyAnimationFinisher : MonoBehaviour{
 	/// the death flags and puts the bird back under the sea.
 	/// </summary>
 	public virtual void OnAnimationFinish (){
-		PlayerController temp = GameObject.FindGameObjectWithTag("Rusty").GetComponent<PlayerController>();
-		HUDBehaviour temp2 = GameObject.FindGameObjectWithTag("HUD").GetComponent<HUDBehaviour>();
+		PlayerController player = GameObject.FindGameObjectWithTag("Rusty").GetComponent<PlayerController>();
+		HUDBehaviour hud = GameObject.FindGameObjectWithTag("HUD").GetComponent<HUDBehaviour>();
 		
-		if (temp.endShake){
+		if (player.endShake){
 			if (!UnderwaterCamera.isUnderwater) animation.CrossFade("PELICANO Gliding", 0.5f);
 			if (UnderwaterCamera.isUnderwater) animation.CrossFade("PELICANO Swimming"); 
 		}else{
 			animation.Stop();
-			if (temp.isShark){
-				if (temp.belowDead) animation.CrossFade("PELICANO Octopus Escape Bottom"); 
+			if (player.isShark){
+				if (player.belowDead) animation.CrossFade("PELICANO Octopus Escape Bottom"); 
 				else animation.CrossFade("PELICANO Shark Attack Reinicio (light)");
 				// A shark hit underwater also costs air.
-				if (UnderwaterCamera.isUnderwater) temp2.AirLoss();
+				if (UnderwaterCamera.isUnderwater) hud.AirLoss();
 			}
-			if (temp.isOcto){
-				if (temp.belowDead) animation.CrossFade("PELICANO Octopus Escape Bottom");
+			if (player.isOcto){
+				if (player.belowDead) animation.CrossFade("PELICANO Octopus Escape Bottom");
 				else animation.CrossFade("PELICANO Shark Attack Reinicio (light)"); 
 			}
 			
-			temp.highDead = false;
-			temp.middleDead = false;
-			temp.belowDead = false;
+			player.highDead = false;
+			player.middleDead = false;
+			player.belowDead = false;
 			// Reparents the bird's grandparent to the sea so it turns with it again.
 			transform.parent.parent = sea;
 		}			
@@ -206,7 +206,7 @@ public class RustyAnimationFinisher : MonoBehaviour{
 	
 	////////// INVINCIBILITY TIME ///////////////
 	public virtual void Invencibility (){
-		PlayerController temp = GameObject.FindGameObjectWithTag("Rusty").GetComponent<PlayerController>();
+		PlayerController player = GameObject.FindGameObjectWithTag("Rusty").GetComponent<PlayerController>();
 		
 		// Only starts flashing if PlayerController has already set isInvincible; the timer
 		// restarts on every call.
@@ -230,16 +230,16 @@ public class RustyAnimationFinisher : MonoBehaviour{
 	}
 	
 	public virtual void ElectrickShockEndSound (){
-		PlayerController temp = GameObject.FindGameObjectWithTag("Rusty").GetComponent<PlayerController>();
-		iTween.AudioTo(temp.electricSound.gameObject, iTween.Hash("volume", 0, "time", 0.5f));
+		PlayerController player = GameObject.FindGameObjectWithTag("Rusty").GetComponent<PlayerController>();
+		iTween.AudioTo(player.electricSound.gameObject, iTween.Hash("volume", 0, "time", 0.5f));
 	}
 	
 	////////// RUSTY FLAPPING SOUND //////////
 	public virtual void StarFlapping (){
-		PlayerController temp = GameObject.FindGameObjectWithTag("Rusty").GetComponent<PlayerController>();
+		PlayerController player = GameObject.FindGameObjectWithTag("Rusty").GetComponent<PlayerController>();
 	
 		// The flap sound only plays while pos is below 6.
-		if (temp.pos < 6)
+		if (player.pos < 6)
 		{
 			flappingAudio.volume = GUISettingss.volumeFX;
 			flappingAudio.Play();
@@ -267,9 +267,9 @@ public class RustyAnimationFinisher : MonoBehaviour{
 	/// Setting endShake makes the next OnAnimationFinish return to normal movement.
 	/// </summary>
 	public virtual void Resume (){
-		PlayerController temp = GameObject.FindGameObjectWithTag("Rusty").GetComponent<PlayerController>();
-		temp.endShake = true;
-		temp.isShark = false;
-		temp.isOcto = false;
+		PlayerController player = GameObject.FindGameObjectWithTag("Rusty").GetComponent<PlayerController>();
+		player.endShake = true;
+		player.isShark = false;
+		player.isOcto = false;
 	}
 }

@@ -46,16 +46,16 @@ public class SpawnerBehaviour : MonoBehaviour
     public virtual void Start()
     {
         int index = 0;
-        GameObject gameObject = null;
+        GameObject respawnerCopy = null;
         PieceInfo component = (PieceInfo) currentPiece.GetComponent(typeof(PieceInfo));
         angleRate = 6;
         for (index = 0; index < 60; ++index)
         {
-            gameObject = (GameObject) Instantiate(respawner, transform.position, Quaternion.Euler(index * angleRate, 0.0f, 0.0f));
-            gameObject.transform.parent = respawnerParent;
-            gameObject.isStatic = true;
+            respawnerCopy = (GameObject) Instantiate(respawner, transform.position, Quaternion.Euler(index * angleRate, 0.0f, 0.0f));
+            respawnerCopy.transform.parent = respawnerParent;
+            respawnerCopy.isStatic = true;
             if (index % 10 == 0)
-                ((Respawner) gameObject.GetComponent(typeof(Respawner))).isCoastSpawner = true;
+                ((Respawner) respawnerCopy.GetComponent(typeof(Respawner))).isCoastSpawner = true;
         }
 
         currentPiece = component.viableNextPiece[UnityEngine.Random.Range(0, component.viableNextPiece.Length)];
@@ -65,53 +65,52 @@ public class SpawnerBehaviour : MonoBehaviour
     {
         if (PlayerController.killed || !SeaBehaviour.reachSpeed)
             return;
-        GameObject gameObject1 = (GameObject) Instantiate(currentPiece, transform.position, transform.rotation);
-        GameObject gameObject2 = (GameObject) Instantiate(algae, transform.position, transform.rotation);
-        GameObject gameObject3 = (GameObject) Instantiate(starfishes, transform.position, transform.rotation);
-        GameObject gameObject4 = (GameObject) Instantiate(crab, transform.position, transform.rotation);
-        gameObject1.transform.parent = sea.transform;
-        gameObject2.transform.parent = sea.transform;
-        gameObject4.transform.parent = gameObject3.transform.parent = gameObject2.transform;
-        PieceInfo component = (PieceInfo) gameObject1.GetComponent(typeof(PieceInfo));
-        if (gameObject1.tag == "Island" || gameObject1.tag == "Boat" || gameObject1.tag == "Veleros")
+        GameObject piece = (GameObject) Instantiate(currentPiece, transform.position, transform.rotation);
+        GameObject algaeGroup = (GameObject) Instantiate(algae, transform.position, transform.rotation);
+        GameObject starfishGroup = (GameObject) Instantiate(starfishes, transform.position, transform.rotation);
+        GameObject crabGroup = (GameObject) Instantiate(crab, transform.position, transform.rotation);
+        piece.transform.parent = sea.transform;
+        algaeGroup.transform.parent = sea.transform;
+        crabGroup.transform.parent = starfishGroup.transform.parent = algaeGroup.transform;
+        PieceInfo component = (PieceInfo) piece.GetComponent(typeof(PieceInfo));
+        if (piece.tag == "Island" || piece.tag == "Boat" || piece.tag == "Veleros")
         {
-            gameObject1.transform.position = new Vector3(0.0f, -750f, 0.0f);
+            piece.transform.position = new Vector3(0.0f, -750f, 0.0f);
             ++limitForFishesCount;
         }
 
-        if (gameObject1.tag == "Electric Eel" || gameObject1.tag == "Hazard" || (gameObject1.tag == "Shark" || gameObject1.tag == "Whale") || gameObject1.tag == "Octopus")
+        if (piece.tag == "Electric Eel" || piece.tag == "Hazard" || (piece.tag == "Shark" || piece.tag == "Whale") || piece.tag == "Octopus")
         {
             int index = UnityEngine.Random.Range(1, transform.childCount);
-            gameObject1.transform.position = transform.GetChild(index).position;
+            piece.transform.position = transform.GetChild(index).position;
             if (GameInfo.difficulty == GameDifficulty.extreme || GameInfo.difficulty == GameDifficulty.impossible)
             {
-                GameObject gameObject5 = (GameObject) Instantiate(currentPiece, transform.position, transform.rotation);
-                gameObject5.transform.position = transform.GetChild(UnityEngine.Random.Range(1, transform.childCount)).position;
-                if (gameObject1.tag == "Electric Eel" || gameObject1.tag == "Shark" || (gameObject1.tag == "Whale" || gameObject1.tag == "Octopus"))
-                    gameObject5.transform.parent = animalCOG.transform;
+                GameObject secondPiece = (GameObject) Instantiate(currentPiece, transform.position, transform.rotation);
+                secondPiece.transform.position = transform.GetChild(UnityEngine.Random.Range(1, transform.childCount)).position;
+                if (piece.tag == "Electric Eel" || piece.tag == "Shark" || (piece.tag == "Whale" || piece.tag == "Octopus"))
+                    secondPiece.transform.parent = animalCOG.transform;
                 else
-                    gameObject5.transform.parent = sea.transform;
-                if (Vector3.Distance(gameObject1.transform.localPosition, gameObject5.transform.localPosition) < 3.0 || gameObject1.transform.localPosition == gameObject5.transform.localPosition)
-                    Destroy(gameObject5);
+                    secondPiece.transform.parent = sea.transform;
+                if (Vector3.Distance(piece.transform.localPosition, secondPiece.transform.localPosition) < 3.0 || piece.transform.localPosition == secondPiece.transform.localPosition)
+                    Destroy(secondPiece);
             }
 
-            if (gameObject1.tag == "Electric Eel" || gameObject1.tag == "Shark" || (gameObject1.tag == "Whale" || gameObject1.tag == "Octopus"))
-                gameObject1.transform.parent = animalCOG.transform;
+            if (piece.tag == "Electric Eel" || piece.tag == "Shark" || (piece.tag == "Whale" || piece.tag == "Octopus"))
+                piece.transform.parent = animalCOG.transform;
             ++limitForFishesCount;
         }
 
-        if (gameObject1.tag == "Fish_1")
+        if (piece.tag == "Fish_1")
         {
-            float num1 = 0.0f;
+            float tilt = 0.0f;
             if (urgentQueue.length > 3)
                 urgentQueue.length = 3;
             if (UnityEngine.Random.Range(0, 2) == 1)
             {
-                GameObject gameObject5 = (GameObject) Instantiate(component.fishWeb, transform.position, transform.rotation);
-                float webAngle = gameObject5.transform.eulerAngles.x - 1f;
-                Vector3 eulerAngles = gameObject5.transform.eulerAngles;
-                eulerAngles.x = webAngle;
-                gameObject5.transform.eulerAngles = eulerAngles;
+                GameObject web = (GameObject) Instantiate(component.fishWeb, transform.position, transform.rotation);
+                Vector3 eulerAngles = web.transform.eulerAngles;
+                eulerAngles.x -= 1f;
+                web.transform.eulerAngles = eulerAngles;
             }
 
             for (int index = 0; index < wantedFishAmount; ++index)
@@ -119,19 +118,18 @@ public class SpawnerBehaviour : MonoBehaviour
                 if (index > 0)
                 {
                     if (index == 2)
-                        gameObject1 = (GameObject) Instantiate(fishes[UnityEngine.Random.Range(0, fishes.Length)], transform.position, transform.rotation);
+                        piece = (GameObject) Instantiate(fishes[UnityEngine.Random.Range(0, fishes.Length)], transform.position, transform.rotation);
                     else
-                        gameObject1 = (GameObject) Instantiate(fishes[UnityEngine.Random.Range(0, 3)], transform.position, transform.rotation);
-                    gameObject1.transform.parent = sea.transform;
+                        piece = (GameObject) Instantiate(fishes[UnityEngine.Random.Range(0, 3)], transform.position, transform.rotation);
+                    piece.transform.parent = sea.transform;
                 }
 
-                gameObject1.transform.position = transform.GetChild(UnityEngine.Random.Range(1, transform.childCount)).position;
-                gameObject1.transform.parent = animalCOG.transform;
-                float num2 = gameObject1.transform.eulerAngles.x + num1;
-                Vector3 eulerAngles = gameObject1.transform.eulerAngles;
-                eulerAngles.x = num2;
-                gameObject1.transform.eulerAngles = eulerAngles;
-                --num1;
+                piece.transform.position = transform.GetChild(UnityEngine.Random.Range(1, transform.childCount)).position;
+                piece.transform.parent = animalCOG.transform;
+                Vector3 eulerAngles = piece.transform.eulerAngles;
+                eulerAngles.x += tilt;
+                piece.transform.eulerAngles = eulerAngles;
+                --tilt;
             }
         }
 
@@ -146,28 +144,27 @@ public class SpawnerBehaviour : MonoBehaviour
 
     public virtual void CoastSpawner()
     {
-        int maxExclusive = UnityEngine.Random.Range(4, 6);
-        int num1 = 4;
-        GameObject gameObject = (GameObject) Instantiate(coasts[UnityEngine.Random.Range(0, 2)], transform.GetChild(0).position, transform.GetChild(0).rotation);
-        gameObject.transform.parent = sea.transform;
-        for (int index2 = 0; index2 < maxExclusive; ++index2)
+        int gaps = UnityEngine.Random.Range(4, 6);
+        int angleStep = 4;
+        GameObject coast = (GameObject) Instantiate(coasts[UnityEngine.Random.Range(0, 2)], transform.GetChild(0).position, transform.GetChild(0).rotation);
+        coast.transform.parent = sea.transform;
+        for (int index = 0; index < gaps; ++index)
         {
-            int index3 = UnityEngine.Random.Range(0, gameObject.transform.childCount - 2);
-            Destroy(gameObject.transform.GetChild(index3).gameObject);
-            gameObject.transform.GetChild(index3).parent = null;
+            int gap = UnityEngine.Random.Range(0, coast.transform.childCount - 2);
+            Destroy(coast.transform.GetChild(gap).gameObject);
+            coast.transform.GetChild(gap).parent = null;
         }
 
-        for (int index2 = 0; index2 < gameObject.transform.childCount - 1; ++index2)
+        for (int index = 0; index < coast.transform.childCount - 1; ++index)
         {
-            int num2 = -index2 * num1;
-            Vector3 localEulerAngles = gameObject.transform.GetChild(index2).localEulerAngles;
-            localEulerAngles.x = num2;
-            gameObject.transform.GetChild(index2).localEulerAngles = localEulerAngles;
+            Vector3 localEulerAngles = coast.transform.GetChild(index).localEulerAngles;
+            localEulerAngles.x = -index * angleStep;
+            coast.transform.GetChild(index).localEulerAngles = localEulerAngles;
         }
 
-        Vector3 eulerAngles = gameObject.transform.GetChild(gameObject.transform.childCount - 1).localEulerAngles;
-        eulerAngles.x = num1;
-        gameObject.transform.GetChild(gameObject.transform.childCount - 1).localEulerAngles = eulerAngles;
+        Vector3 eulerAngles = coast.transform.GetChild(coast.transform.childCount - 1).localEulerAngles;
+        eulerAngles.x = angleStep;
+        coast.transform.GetChild(coast.transform.childCount - 1).localEulerAngles = eulerAngles;
     }
 
     public virtual void OnTriggerEnter(Collider other)
