@@ -22,7 +22,7 @@ public static class Scenes
                 Sound(intro.gameObject, 2);
                 return true;
             case "AppStoreIntro":
-                var store = Add<ae>(Obj("Intro"));
+                var store = Add<AppStoreIntro>(Obj("Intro"));
                 store.MyVideoTexture = new MovieTexture { name = "intro video", duration = 2 };
                 store.lite = true;
                 Sound(store.gameObject, 2);

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 
 [Serializable]
-public class ae : MonoBehaviour
+public class AppStoreIntro : MonoBehaviour
 {
     public MovieTexture MyVideoTexture;
 
@@ -16,7 +16,7 @@ public class ae : MonoBehaviour
     {
         // Static, so it is reset here; Update must not load the game before the settings below are
         // read.
-        ae.allchecks = false;
+        AppStoreIntro.allchecks = false;
         GUIAbout.macappstore = true;
         this.StartCoroutine(InitializeGame());
     }
@@ -42,14 +42,14 @@ public class ae : MonoBehaviour
         // allchecks turns true at least one second after start, even if the video ends sooner.
         yield return new WaitForSeconds(1);
         GUIAbout.unlocked = !this.lite;
-        ae.allchecks = true;
+        AppStoreIntro.allchecks = true;
     }
 
     public virtual void Update()
     {
         // The game scene loads only once the video, its audio and the settings load are all
         // finished.
-        if (!this.MyVideoTexture.isPlaying && !this.audio.isPlaying && ae.allchecks)
+        if (!this.MyVideoTexture.isPlaying && !this.audio.isPlaying && AppStoreIntro.allchecks)
         {
             Application.LoadLevel("Game");
         }
