@@ -9,26 +9,26 @@ public class Shell : MonoBehaviour{
 	/// Process and must read its output.
 	/// </summary>
 	public static Process shellp (string filename, string arguments) {
-		var info = new Process();
-		info.StartInfo.Arguments = arguments;
-		info.StartInfo.CreateNoWindow = true;
-		info.StartInfo.UseShellExecute = false;
-		info.StartInfo.RedirectStandardOutput = true;
-		info.StartInfo.RedirectStandardInput = true;
-		info.StartInfo.RedirectStandardError = true;
-		info.StartInfo.FileName = filename;
-		info.Start ();
-		return info;
+		var process = new Process();
+		process.StartInfo.Arguments = arguments;
+		process.StartInfo.CreateNoWindow = true;
+		process.StartInfo.UseShellExecute = false;
+		process.StartInfo.RedirectStandardOutput = true;
+		process.StartInfo.RedirectStandardInput = true;
+		process.StartInfo.RedirectStandardError = true;
+		process.StartInfo.FileName = filename;
+		process.Start ();
+		return process;
 	}
 
 	public static string shell (string filename, string arguments) {
-		using var info = shellp(filename, arguments);
+		using var process = shellp(filename, arguments);
 		// Closes stdin, drains stderr in the background and reads stdout to the end before
 		// waiting, so neither a full pipe nor a wait for input can block the child.
-		info.StandardInput.Close ();
-		info.BeginErrorReadLine ();
-		var result = info.StandardOutput.ReadToEnd ();
-		info.WaitForExit ();
+		process.StandardInput.Close ();
+		process.BeginErrorReadLine ();
+		var result = process.StandardOutput.ReadToEnd ();
+		process.WaitForExit ();
 		return result;
 	}
 }
