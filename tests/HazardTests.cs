@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 to 14: hazards, the HUD's bars, game over, the player and the bird's effects.
+// Hazards, the HUD's bars, game over, the player and the bird's effects.
 public class HazardTests : GameTest
 {
     static readonly Vector3 Far = new Vector3(0, -200, 0);

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 to 9: the turning sea and its checkpoints, the trial, the spawner's ring and the clean-up.
+// The turning sea and its checkpoints, the trial, the spawner's ring and the clean-up.
 public class SeaTests : GameTest
 {
     [Fact]

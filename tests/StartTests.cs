@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 5: the intros and their licence check, the options screen, the instructions and the music.
+// The intros and their licence check, the options screen, the instructions and the music.
 public class StartTests : GameTest
 {
     [Fact]

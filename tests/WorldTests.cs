@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 to 17: the day and night cycle, the sea life and the effects.
+// The day and night cycle, the sea life and the effects.
 public class WorldTests : GameTest
 {
     static readonly Vector3 Far = new Vector3(0, -200, 0);
