@@ -206,8 +206,6 @@ public class RustyAnimationFinisher : MonoBehaviour{
 	
 	////////// INVINCIBILITY TIME ///////////////
 	public virtual void Invencibility (){
-		PlayerController player = GameObject.FindGameObjectWithTag("Rusty").GetComponent<PlayerController>();
-		
 		// Only starts flashing if PlayerController has already set isInvincible; the timer
 		// restarts on every call.
 		if (PlayerController.isInvincible){
